@@ -42,19 +42,17 @@ namespace Menus
             menuState.isEnabled = true;
             menuState.isClosing = false;
             // The render target is sized to the content rectangle, not the window rectangle.
-            menuContentRenderTarget = new RenderTarget2D(g.GraphicsDevice,contDimensions.Width,contDimensions.Height,1,SurfaceFormat.Color);
+            menuContentRenderTarget = new RenderTarget2D(g.GraphicsDevice,contDimensions.Width,contDimensions.Height,false,SurfaceFormat.Color,DepthFormat.None);
         }
         public void RenderContent(Game1 g)
         {
-            g.GraphicsDevice.SetRenderTarget(0, menuContentRenderTarget);
+            g.GraphicsDevice.SetRenderTarget(menuContentRenderTarget);
             // Clears to fully transparent so areas outside the background show through when drawn
             // later.
             g.GraphicsDevice.Clear(ClearOptions.Target | ClearOptions.DepthBuffer, new Color(Color.White, 0), 1.0f, 0);
-            menuSpriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
             // Wrap addressing lets the source rectangle below be larger than the texture, tiling
             // bgtexture across the content area.
-            g.GraphicsDevice.SamplerStates[0].AddressU = TextureAddressMode.Wrap;
-            g.GraphicsDevice.SamplerStates[0].AddressV = TextureAddressMode.Wrap;
+            menuSpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, SamplerState.LinearWrap, null, null);
             menuSpriteBatch.Draw(bgtexture, new Vector2(0, 0), new Rectangle(0, 0, contentSizeDimensions.Width,contentSizeDimensions.Height), new Color(Color.White, 255), 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 1.0f);
             foreach (IMenuItem item in itemList)
             {
@@ -70,10 +68,10 @@ namespace Menus
                 }
             }
             menuSpriteBatch.End();
-            g.GraphicsDevice.SetRenderTarget(0, null);
+            g.GraphicsDevice.SetRenderTarget(null);
             // RenderContent must be called before Render, or Content is unset. It must also be
             // called again after any entry text or value changes.
-            this.Content = menuContentRenderTarget.GetTexture();
+            this.Content = menuContentRenderTarget;
         }
         public void Reset(Game1 g)
         {

@@ -27,7 +27,7 @@ namespace WindowsGame3
         public static void Load(Game1 g, ContentManager content)
         {
             sprite = content.Load<Texture2D>("brick");
-            r_target = new RenderTarget2D(g.GraphicsDevice, 800,600, 1, SurfaceFormat.Color);
+            r_target = new RenderTarget2D(g.GraphicsDevice, 800,600, false, SurfaceFormat.Color, DepthFormat.None);
         }
          
         public static void Render(Game1 g)
@@ -80,18 +80,16 @@ namespace WindowsGame3
 
         public static void Show(Game1 g)
         {
-            g.GraphicsDevice.SetRenderTarget(0, r_target);
+            g.GraphicsDevice.SetRenderTarget(r_target);
             // Cleared to a fully transparent colour so only what GameManager.Render draws ends up
             // in the capture.
             g.GraphicsDevice.Clear(ClearOptions.Target | ClearOptions.DepthBuffer, new Color(Color.White, 0), 1f, 0);
             g.spriteBatch.Begin();
-            g.GraphicsDevice.SamplerStates[0].AddressU = TextureAddressMode.Wrap;
-            g.GraphicsDevice.SamplerStates[0].AddressV = TextureAddressMode.Wrap;
             g.GameManager.Render(g);
             g.spriteBatch.End();
-            g.GraphicsDevice.SetRenderTarget(0, null);
+            g.GraphicsDevice.SetRenderTarget(null);
 
-            background = r_target.GetTexture();
+            background = r_target;
             Reset();
             isRunning = true;
         }
