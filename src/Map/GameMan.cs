@@ -214,6 +214,7 @@ namespace Map
                     gameOver.WinScreen();
                     gameState.GameOver = true;
                 }
+                isFireball = Data.Level.data.levelList[curLevel - 1].hasFireballs;
                 if (isFireball)
                 {
                     ball.Update(g);
@@ -242,9 +243,8 @@ namespace Map
                 isbetweenLevels = true;
 
             }
-            // This reads the entry for the next level (index curLevel), not the current one at
-            // curLevel - 1, so levelList needs an entry at curLevel.
-            if (Data.Level.data.levelList[curLevel].isBossLevel)
+            // A boss level, read from the current entry at curLevel - 1, ends when the boss dies.
+            if (Data.Level.data.levelList[curLevel - 1].isBossLevel)
             {
                 // SpawnGhastly adds the boss only once, until Empty clears SpawnedGhastly.
                 enemyManager.SpawnGhastly(g);

@@ -44,12 +44,12 @@ namespace Object
         }
         public void Update(Game1 g)
         {
-            // The spawn types are read from the entry at curLevel, not curLevel - 1.
+            // The spawn types are read from the current level's entry, at curLevel - 1.
             if (NumberofEnemys <= MinEnemys)
             {
-                SpawnSkeletrons = Data.Level.data.levelList[g.GameManager.curLevel].spawnSkellotron;
-                SpawnJumpers = Data.Level.data.levelList[g.GameManager.curLevel].spawnJumpSquid;
-                SpawnCyborgs = Data.Level.data.levelList[g.GameManager.curLevel].spawnCyberZombies;
+                SpawnSkeletrons = Data.Level.data.levelList[g.GameManager.curLevel - 1].spawnSkellotron;
+                SpawnJumpers = Data.Level.data.levelList[g.GameManager.curLevel - 1].spawnJumpSquid;
+                SpawnCyborgs = Data.Level.data.levelList[g.GameManager.curLevel - 1].spawnCyberZombies;
                 RespawnTotalElapsed += g.gametimer;
                 if (RespawnTotalElapsed > RespawnTime && Monsters)
                 {

@@ -147,9 +147,9 @@ namespace Object
         /// </summary>
         public override void Update(WindowsGame3.Game1 g)
 		{
-			// This starts true and is cleared only when an enemy is defeated this frame. That is
-			// why an Invincible spawns at pos on every frame with no defeat, using the zeroed pos.
-			bool destroyedEnemy = true;
+			// Set only when an enemy is defeated this frame; an Invincible then spawns at pos, where
+			// that enemy was.
+			bool destroyedEnemy = false;
 			Rectangle pos;
             playerPart.EmitterPosition.X = position.X;
             playerPart.EmitterPosition.Y = position.Y;
@@ -394,7 +394,7 @@ namespace Object
                     if (position.Intersects(enemy.position) && enemy.state.isStunned && !state.isDying && enemy is BaseEnemy)
                     {
                         GameData.PlayerStats.score[playerNum] += enemy.scoreValue;
-                        destroyedEnemy = false;
+                        destroyedEnemy = true;
 
                         pos.X = enemy.position.X;
                         pos.Y = enemy.position.Y;
