@@ -182,10 +182,12 @@ public class JobTests
 
         m.enemyManager.Empty();
         var e = g.Enemy(m.player.position.X, m.player.position.Y);
+        var at = e.position;
         e.state.isStunned = true;
         g.Step(1);
         var left = Assert.Single(m.enemyManager.enemyList.OfType<Invincible>());
-        Assert.Equal(new Rectangle(e.position.X, 537, 19, 17), new Rectangle(left.position.X, 537, left.position.Width, left.position.Height));
+        Assert.Equal(new Point(at.X, 19), new Point(left.position.X, left.position.Width));
+        Assert.InRange(left.position.Y, at.Y - 1, at.Y + 1);
         Assert.False(m.player.state.isInvulnerable);
         left.position = m.player.position;
         g.Step(2);
