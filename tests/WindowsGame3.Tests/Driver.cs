@@ -73,6 +73,13 @@ static class Driver
         }
     }
 
+    /// <summary>GameMan frames until done holds, 300 at the most.</summary>
+    public static void StepUntil(this Game1 g, Func<bool> done)
+    {
+        for (int i = 0; i < 300 && !done(); i++)
+            g.Step(1);
+    }
+
     public static void FinishTransition(this Game1 g)
     {
         for (int i = 0; i < 1000 && Transition.isRunning; i++)

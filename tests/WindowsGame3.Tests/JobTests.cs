@@ -206,8 +206,7 @@ public class JobTests
         g.Step(1);
         Assert.True(p.isPlayingWalk, "death sound");
         Assert.True(p.playerPart.isEmitting, "particles");
-        for (int i = 0; i < 300 && p.state.isDying; i++)
-            g.Step(1);
+        g.StepUntil(() => !p.state.isDying);
         Assert.False(p.state.isDying);
         Assert.Equal(4, GameData.PlayerStats.Lives[0]);
         Assert.True(p.state.isInvulnerable);
@@ -224,8 +223,7 @@ public class JobTests
         m.enemyManager.EnemiesKilled = g.Level().numOfEnemies - 1;
         var e = g.Enemy(m.player.position.X, m.player.position.Y);
         e.state.isStunned = true;
-        for (int i = 0; i < 300 && !Transition.isRunning; i++)
-            g.Step(1);
+        g.StepUntil(() => Transition.isRunning);
         Assert.True(e.state.isDead);
         Assert.True(Transition.isRunning);
         Assert.Equal(2, m.curLevel);
@@ -308,8 +306,7 @@ public class JobTests
         var m = g.GameManager;
         GameData.PlayerStats.Lives[0] = 1;
         g.Enemy(m.player.position.X, m.player.position.Y);
-        for (int i = 0; i < 300 && !Transition.isRunning; i++)
-            g.Step(1);
+        g.StepUntil(() => Transition.isRunning);
         Assert.True(m.gameState.GameOver);
         g.FinishTransition();
         Assert.False(m.gameState.Game);

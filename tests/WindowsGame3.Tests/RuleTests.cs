@@ -43,8 +43,7 @@ public class RuleTests
         Assert.Equal(100, GameData.PlayerStats.score[0]);
         Assert.True(stunned.state.isDying);
         Assert.False(p.state.isDying);
-        for (int i = 0; i < 300 && m.enemyManager.enemyList.Contains(stunned); i++)
-            g.Step(1);
+        g.StepUntil(() => !m.enemyManager.enemyList.Contains(stunned));
         Assert.DoesNotContain(stunned, m.enemyManager.enemyList);
         Assert.Equal(1, m.enemyManager.EnemiesKilled);
 
@@ -85,15 +84,13 @@ public class RuleTests
         GameData.PlayerStats.Lives[0] = GameData.PlayerStats.Lives[1] = 1;
         m.player2.position.X = 600;
         g.Enemy(m.player.position.X, m.player.position.Y);
-        for (int i = 0; i < 300 && GameData.PlayerStats.Lives[0] > 0; i++)
-            g.Step(1);
+        g.StepUntil(() => GameData.PlayerStats.Lives[0] == 0);
         Assert.Equal(0, GameData.PlayerStats.Lives[0]);
         g.Step(5);
         Assert.False(m.gameState.GameOver);
         Assert.False(Transition.isRunning);
         g.Enemy(m.player2.position.X, m.player2.position.Y);
-        for (int i = 0; i < 300 && !Transition.isRunning; i++)
-            g.Step(1);
+        g.StepUntil(() => Transition.isRunning);
         Assert.Equal(0, GameData.PlayerStats.Lives[1]);
         Assert.True(m.gameState.GameOver);
     }
