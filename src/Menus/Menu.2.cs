@@ -137,11 +137,11 @@ namespace Menus
                     if (cursorDestinationPos.X < cursorPos.X)
                       cursorPos.X = cursorDestinationPos.X;
                     if (cursorDestinationPos.X > cursorPos.X)
-                      cursorPos.X += cursorDestinationPos.X;
+                      cursorPos.X = cursorDestinationPos.X;
                     if (cursorDestinationPos.Y < cursorPos.Y)
-                      cursorPos.Y -= 4;
+                      cursorPos.Y -= Math.Min(4, cursorPos.Y - cursorDestinationPos.Y);
                     if (cursorDestinationPos.Y > cursorPos.Y)
-                      cursorPos.Y += 4;
+                      cursorPos.Y += Math.Min(4, cursorDestinationPos.Y - cursorPos.Y);
                     this.menuState.isCursorInMotion = true;
                 }
                 else
