@@ -95,6 +95,7 @@ namespace Object
                           {
                               isNotinCollision = false;
                           }
+                          isNoCollide = false;
                           break;
 
                       }
