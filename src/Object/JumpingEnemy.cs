@@ -73,14 +73,14 @@ namespace Object
 
                 state.doJump = true;
                 state.isControl = true;
-                // Both directions set speed.X to -MaxSpeed.X.
+                // The jump keeps the direction: -MaxSpeed.X to the left, MaxSpeed.X to the right.
                 if (state.isMovingLeft)
                 {
                     speed.X = -MaxSpeed.X;
                 }
                 if (state.isMovingRight)
                 {
-                    speed.X = -MaxSpeed.X;
+                    speed.X = MaxSpeed.X;
                 }
                 
             }
