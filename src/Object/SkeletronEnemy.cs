@@ -47,7 +47,7 @@ namespace Object
 		}
 
 		/// <summary>
-		/// This constructor never creates anim, so Render would fail on any enemy built this way.
+		/// Like the constructor above, this one assumes Load has set spriteSheet.
 		/// </summary>
 		public SkeletronEnemy(WindowsGame3.Game1 g, Rectangle position)
 		{
@@ -58,6 +58,8 @@ namespace Object
 			objType = Type.IsEnemy;
 			EnemyManager.NumberofEnemys++;
 			EnemyManager.TotalEnemys++;
+            anim = new Animation(new Vector2(0, 0), 0, 1, 0, 23, 34);
+            anim.Load(spriteSheet, 3, 15);
 			state.isControl = true;
 			state.isFalling = true;
 			state.isStanding = true;

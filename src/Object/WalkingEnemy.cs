@@ -43,6 +43,8 @@ namespace Object
             myTexture = g.Content.Load<Texture2D>("enemy_sprite");
             ++EnemyManager.NumberofEnemys;
             ++EnemyManager.TotalEnemys;
+            anim = new Anim.Animation(new Vector2(0, 0), 0f, 1, 0, 19, 31);
+            anim.Load(g.Content, "enemy_sprite",3,15);
             state.isControl = true;
             state.isFalling = true;
             state.isStanding = true;
