@@ -25,11 +25,10 @@ namespace Object
         }
         public void Update(Game1 g)
         {
-            // Removing a brick inside the foreach throws, and the empty catch ends the pass for
-            // this frame. This leaves at most one destroyed brick removed per frame.
+            // The loop runs over a copy, so removing a destroyed brick does not end the pass.
             try
             {
-                foreach (Brick me in BrickList)
+                foreach (Brick me in BrickList.ToArray())
                 {
                     me.Update(g);
                     if (me.state.isDestroyed)

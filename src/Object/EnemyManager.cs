@@ -95,12 +95,11 @@ namespace Object
                     RespawnTotalElapsed = 0;
                 }
             }
-            // Removing from the list inside the foreach makes the enumerator throw. The empty
-            // catch stops this frame's loop, so enemies later in the list are not updated until
-            // the next frame.
+            // The loop runs over a copy, so removing the dead or adding projectiles does not
+            // stop the enemies later in the list from being updated.
             try
             {
-                foreach (Object.MovingObjects me in enemyList)
+                foreach (Object.MovingObjects me in enemyList.ToArray())
                 {
                     if (me is BaseEnemy)
                     {

@@ -105,7 +105,7 @@ namespace Object
 
             try
             {
-                foreach (Particle p in ParticleCollection)
+                foreach (Particle p in ParticleCollection.ToArray())
                 {
                     if (p.position.X < p.destination.X)
                     {
@@ -130,9 +130,8 @@ namespace Object
                     // A particle dies when its life runs out or it has faded to alpha 0 or 1.
                     if (p.Life < 0 || p.Alpha <= 1)
                     {
-                        // Removing while enumerating makes the foreach throw; the empty catch ends
-                        // this frame's pass early, so the remaining particles skip their movement
-                        // until the next frame.
+                        // The loop runs over a copy, so the remaining particles still move this
+                        // frame.
                         ParticleCollection.Remove(p);
                         // The count is kept in step with the list by hand; the Particle
                         // constructor increments it.
