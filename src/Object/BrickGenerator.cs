@@ -10,7 +10,7 @@ using WindowsGame3;
 namespace Object
 {
     /// <summary>
-    /// Holds the bricks. NumOfBricks is static and is only decreased here.
+    /// Holds the bricks. NumOfBricks is static; it is decreased here and cleared by Empty.
     /// </summary>
     public class BrickGenerator
     {
@@ -47,6 +47,7 @@ namespace Object
         public void Empty()
         {
             BrickList = new List<Brick>();
+            NumOfBricks = 0;
         }
         public bool CollisionCheck(Game1 g,Microsoft.Xna.Framework.Rectangle position, bool doBounce)
         {
