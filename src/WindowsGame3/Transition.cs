@@ -101,6 +101,7 @@ namespace WindowsGame3
             m_timerWaveElapsed = 0f;
             y = -600;
             dir = 1;
+            row = 0;
         }
         private static void DrawPreviousRows(int x, Game1 g) //Draws Previous Blocks shaded
         {
