@@ -107,7 +107,7 @@ namespace Object
                     }
                     // Left acceleration only applies while the next step stays at X greater than
                     // 0; it adds -0.1 per frame down to -MaxSpeed.X.
-                    if (position.X - speed.X > 0)
+                    if (position.X + speed.X > 0)
                     {
                         if (speed.X > -MaxSpeed.X)
                         {

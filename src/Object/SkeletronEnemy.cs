@@ -200,7 +200,7 @@ namespace Object
                     }
                     // It accelerates left only while the next step would stay at x greater than 0,
                     // and only up to -MaxSpeed.X.
-                    if (position.X - speed.X > 0)
+                    if (position.X + speed.X > 0)
                     {
                         if (speed.X > -MaxSpeed.X)
                         {
@@ -312,6 +312,7 @@ namespace Object
                         if (m_wasHit)
                         {
                             state.isStunned = !state.isStunned;
+                            StunnedTotalElapsed = 0;
                         }
                         else
                         {
