@@ -26,10 +26,16 @@ namespace Data
         {
             FileStream writer;
             writer = File.Open("leveldata.dat", FileMode.Open, FileAccess.Read);
-            writer.Position = 0;
-            XmlSerializer x = new XmlSerializer(typeof(LevelData));
-            Level.data = (LevelData)x.Deserialize(writer);
-            writer.Close();
+            try
+            {
+                writer.Position = 0;
+                XmlSerializer x = new XmlSerializer(typeof(LevelData));
+                Level.data = (LevelData)x.Deserialize(writer);
+            }
+            finally
+            {
+                writer.Close();
+            }
         }
 
     }
