@@ -27,6 +27,24 @@ public class JobTests
         Assert.True(g.GameManager.gameState.Game);
         Assert.False(g.GameManager.gameState.Title);
         Assert.True(g.GameManager.isTwoPlayers);
+
+        // Entries 10 px apart, not a multiple of the cursor's 4 px step: the cursor still comes to rest.
+        var menu = new Menus.Menu(g, new Rectangle(0, 0, 100, 20), new Rectangle(0, 0, 100, 20), Vector2.Zero);
+        menu.itemList.Add(new Menus.MenuItem(0, 0, "A", "a", true));
+        menu.itemList.Add(new Menus.MenuItem(0, 10, "B", "b", true));
+        string Run(int frames, params Keys[] keys)
+        {
+            Driver.Keys(keys);
+            string id = "null";
+            for (int i = 0; i < frames; i++)
+                id = menu.Update(g);
+            return id;
+        }
+        Run(10);
+        Run(2, Keys.Down);
+        Run(10);
+        Assert.Equal("b", Run(2, Keys.Z));
+        Driver.Keys();
     }
 
     [Fact]
@@ -157,6 +175,11 @@ public class JobTests
         em.RespawnTotalElapsed = em.RespawnTime;
         g.Step(1);
         var squid = em.enemyList.OfType<JumpingEnemy>().First();
+        // Its jump timer running out in the air, the squid from the left keeps going right.
+        squid.TimeBetTotalElapsed = squid.TimeBetweenJumps;
+        int x = squid.position.X;
+        g.Step(5);
+        Assert.True(squid.position.X > x);
         g.Step(40);
         int landed = squid.position.Y, highest = landed;
         for (int i = 0; i < 120; i++)
@@ -165,6 +188,10 @@ public class JobTests
             highest = Math.Min(highest, squid.position.Y);
         }
         Assert.True(highest < landed);
+        // Enemies made without a direction walk left, and draw.
+        em.enemyList.Add(new WalkingEnemy(g, new Rectangle(300, 50, 19, 31)));
+        em.enemyList.Add(new SkeletronEnemy(g, new Rectangle(400, 50, 19, 34)));
+        g.Frames(1);
     }
 
     [Fact]
@@ -275,6 +302,19 @@ public class JobTests
         Assert.Empty(m.enemyManager.enemyList.OfType<GhastlyProjectile>());
         g.Step(1, 1f);
         Assert.Equal(8, m.enemyManager.enemyList.OfType<GhastlyProjectile>().Count());
+        // The ball stops at the first live brick in its way, the lowest platform's left run at y 418.
+        m.ball.position = new Rectangle(200, 380, 32, 32);
+        (m.ball.speedx, m.ball.speedy) = (0, 5);
+        g.Step(10);
+        Assert.InRange(m.ball.position.Bottom, 414, 418);
+        // A particle of the trail that dies leaves the others moving in the same frame.
+        var trail = new ParticleEngine(g, new Rectangle(0, 0, 32, 600)) { isEmitting = false };
+        var dying = new Particle(trail, 0, 1, Color.White, 255, Rectangle.Empty, Rectangle.Empty, 1);
+        var moving = new Particle(trail, 50, 1, Color.White, 255, Rectangle.Empty, new Rectangle(100, 0, 1, 1), 1);
+        trail.ParticleCollection.AddRange(new[] { dying, moving });
+        trail.Update(g, 0);
+        Assert.Equal(new[] { moving }, trail.ParticleCollection);
+        Assert.Equal(1, moving.position.X);
     }
 
     [Fact]
@@ -319,6 +359,7 @@ public class JobTests
         Assert.True(m.gameState.Game);
         Assert.Equal(5, GameData.PlayerStats.Lives[0]);
         Assert.Empty(m.enemyManager.enemyList);
+        Assert.Equal(m.BrickMan.BrickList.Count, BrickGenerator.NumOfBricks);
     }
 
     [Fact]
