@@ -166,7 +166,7 @@ namespace Object
                     }
                     // Leftward speed grows by 0.1 per frame down to -MaxSpeed.X, and only while
                     // the next step stays right of X 0.
-                    if (position.X - speed.X > 0)
+                    if (position.X + speed.X > 0)
                     {
                         if (speed.X > -MaxSpeed.X)
                         {
