@@ -188,7 +188,7 @@ public class JobTests
             highest = Math.Min(highest, squid.position.Y);
         }
         Assert.True(highest < landed);
-        // Enemies made without a direction walk left, and draw.
+        // Enemies made with the constructors that take no direction can be drawn.
         em.enemyList.Add(new WalkingEnemy(g, new Rectangle(300, 50, 19, 31)));
         em.enemyList.Add(new SkeletronEnemy(g, new Rectangle(400, 50, 19, 34)));
         g.Frames(1);
